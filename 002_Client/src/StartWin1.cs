@@ -1,0 +1,19 @@
+/*
+ * Provides a Show method with an empty body, so calling it does nothing.
+ */
+using PluginAPI;
+using PluginAPI.Service;
+using Client;
+using Common;
+using System.Windows.Threading;
+using System.Windows;
+
+namespace Client
+{
+    public class StartWin1
+    {
+        public void Show()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace PluginAPI
+{
+    public class Environment
+    {
+        public static IList<Menu> Menus { get; } = new List<Menu>();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace PluginAPI
+{
+    public interface ILogin
+    {
+        void Check(Action<bool> cb);
+    }
+}

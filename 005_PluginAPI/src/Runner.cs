@@ -1,0 +1,10 @@
+using System;
+
+namespace PluginAPI
+{
+    public class Runner
+    {
+        public string Link { get; set; }
+        public Action Action { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Holds the one static DataRequest that every query shares; PluginImpl.Started assigns it.
+ */
+using Common;
+using PluginAPI.LocalStorage;
+
+namespace Report
+{
+    public class DataAccess
+    {
+        public static DataRequest DataRequest { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace TMS.Deliver
+{
+    public class DeliverStub
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Common;
+namespace User
+{
+    public class DataAccess
+    {
+        public static DataRequest DataRequest { get; set; }
+    }
+}
