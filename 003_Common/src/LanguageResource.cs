@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace Common {
     public class LanguageResource {
-        private static ResourceDictionary _resource;
+        private ResourceDictionary _resource;
         public LanguageResource(Assembly assembly) {
             string assemblyName = assembly.GetName().Name;
             string lang = Application.Current.Properties["Lang"] as string;
