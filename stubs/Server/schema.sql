@@ -45,3 +45,22 @@ insert into t_organization (name, alias, type, address, contact, phone, create_u
 insert into t_user (account, password, name, organization_id, role_id, create_user, create_date) values
 ('admin', 'admin123', '管理员', 1, '1', 'admin', 1765000000000),
 ('guest', 'guest123', '访客', 2, '2', 'admin', 1765000000000);
+
+create table t_order (
+    id integer primary key autoincrement,
+    waybill_num text,
+    status integer,
+    oper_memo text,
+    create_date timestamp,
+    sign_date timestamp,
+    memo text,
+    receiver_name text, receiver_addr text, receiver_city text, receiver_postcode text,
+    receiver_province text, receiver_country text, receiver_phone text, receiver_sms text,
+    receiver_id_number text, receiver_tax_number text, receiver_email text, receiver_unit text,
+    delivery_code text,
+    modify_user text, modify_date timestamp
+);
+
+insert into t_order (waybill_num, status, create_date, memo, receiver_name, receiver_addr, receiver_city, receiver_postcode, receiver_province, receiver_country, receiver_phone, delivery_code) values
+('WB20261201001', 20, 1765000000000, '易碎品', '王五', '中山路88号', '杭州', '310000', '浙江', '中国', '13800000001', 'D1001'),
+('WB20261201002', 20, 1765100000000, null, '赵六', '人民路12号', '南京', '210000', '江苏', '中国', '13800000002', 'D1002');
