@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using PluginAPI;
-using PluginAPI.Service;
 using Client;
 using Common;
 using System.Windows.Threading;

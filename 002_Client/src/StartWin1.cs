@@ -2,7 +2,6 @@
  * Provides a Show method with an empty body, so calling it does nothing.
  */
 using PluginAPI;
-using PluginAPI.Service;
 using Client;
 using Common;
 using System.Windows.Threading;

@@ -64,3 +64,20 @@ create table t_order (
 insert into t_order (waybill_num, status, create_date, memo, receiver_name, receiver_addr, receiver_city, receiver_postcode, receiver_province, receiver_country, receiver_phone, delivery_code) values
 ('WB20261201001', 20, 1765000000000, '易碎品', '王五', '中山路88号', '杭州', '310000', '浙江', '中国', '13800000001', 'D1001'),
 ('WB20261201002', 20, 1765100000000, null, '赵六', '人民路12号', '南京', '210000', '江苏', '中国', '13800000002', 'D1002');
+
+-- status: 0 waiting for review, 1 passed, 2 refused
+create table t_customer (
+    id integer primary key autoincrement,
+    name text not null,
+    contact text,
+    phone text,
+    address text,
+    memo text,
+    status integer default 0,
+    create_user text, create_date timestamp, modify_user text, modify_date timestamp
+);
+
+insert into t_customer (name, contact, phone, address, status, create_user, create_date) values
+('杭州贸易有限公司', '陈一', '0571-88886666', '杭州市西湖区文三路1号', 0, 'admin', 1765000000000),
+('南京物流有限公司', '周二', '025-66668888', '南京市玄武区中山路2号', 0, 'admin', 1765100000000),
+('广州电子商行', '吴三', '020-12341234', '广州市天河区体育西路3号', 1, 'admin', 1764000000000);
