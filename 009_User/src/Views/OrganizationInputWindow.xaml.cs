@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using User.ViewModels;
 
 namespace User.Views
 {
@@ -11,6 +12,11 @@ namespace User.Views
         public OrganizationInputWindow()
         {
             InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as OrganizationInputViewModel).Load();
         }
     }
 }

@@ -12,5 +12,10 @@ namespace User.Views
         {
             InitializeComponent();
         }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as UserManagementEditViewModel).Load();
+        }
     }
 }

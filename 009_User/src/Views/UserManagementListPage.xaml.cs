@@ -12,5 +12,10 @@ namespace User.Views
         {
             InitializeComponent();
         }
+
+        private void Search_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            (DataContext as UserManagementListViewModel).SearchAction(SearchBox.Text);
+        }
     }
 }

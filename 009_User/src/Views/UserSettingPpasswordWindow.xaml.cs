@@ -1,4 +1,5 @@
 using System.Windows;
+using User.ViewModels;
 namespace User.Views
 {
     /// <summary>
@@ -9,6 +10,14 @@ namespace User.Views
         public UserSettingPpasswordWindow()
         {
             InitializeComponent();
+        }
+
+        private void Save_Click(object sender, RoutedEventArgs e)
+        {
+            if ((DataContext as UserSettingPasswordViewModel).Save(PasswordBox.Password, ConfirmPasswordBox.Password))
+            {
+                DialogResult = true;
+            }
         }
     }
 }
