@@ -81,3 +81,66 @@ insert into t_customer (name, contact, phone, address, status, create_user, crea
 ('杭州贸易有限公司', '陈一', '0571-88886666', '杭州市西湖区文三路1号', 0, 'admin', 1765000000000),
 ('南京物流有限公司', '周二', '025-66668888', '南京市玄武区中山路2号', 0, 'admin', 1765100000000),
 ('广州电子商行', '吴三', '020-12341234', '广州市天河区体育西路3号', 1, 'admin', 1764000000000);
+
+-- price lists: type 1 is the general price list (/price/add sends it as category)
+create table t_price (
+    id integer primary key autoincrement,
+    name text not null,
+    customs_fee number, fuel_fee number, pick_fee number, ship_fee number, pack_fee number,
+    check_fee number, other_fee number, discount number,
+    remote_fee text, tariff_fee text, non_standard_fee text,
+    annotation text,
+    type integer default 1,
+    create_user text, create_date timestamp, modify_user text, modify_date timestamp
+);
+
+-- price_type: 0 速查, 1 总乘, 2 递增, 3 直乘; cargo_type: 0 file, 1 package, 2 bag
+create table t_price_item (
+    id integer primary key autoincrement,
+    price_id integer not null,
+    area_id integer,
+    cargo_type integer,
+    begin_weight number, end_weight number, price number,
+    price_type integer,
+    unit_weight number, unit_price number,
+    memo text,
+    create_user text, create_date timestamp, modify_user text, modify_date timestamp
+);
+
+-- one row for each destination of an area (area_id) of a price list
+create table t_area (
+    id integer primary key autoincrement,
+    price_id integer not null,
+    area_id integer not null,
+    name text,
+    discount number,
+    volumetric_method integer,
+    create_user text, create_date timestamp, modify_user text, modify_date timestamp
+);
+
+create table t_des (
+    id integer primary key autoincrement,
+    name text not null,
+    postcode_expression text,
+    phone_expression text,
+    code text,
+    alias text,
+    status integer default 1
+);
+
+insert into t_des (name, postcode_expression, phone_expression, code, alias) values
+('美国', '^\d{5}$', null, 'US', 'USA'), ('英国', null, null, 'GB', 'UK'), ('日本', '^\d{3}-\d{4}$', null, 'JP', 'Japan'),
+('德国', '^\d{5}$', null, 'DE', 'Germany'), ('法国', '^\d{5}$', null, 'FR', 'France'), ('澳大利亚', '^\d{4}$', null, 'AU', 'Australia');
+
+insert into t_price (name, customs_fee, fuel_fee, pick_fee, ship_fee, discount, type, create_user, create_date, modify_user, modify_date) values
+('国际快递标准价', 10, 0.15, 5, null, 0.95, 1, 'admin', 1765000000000, 'admin', 1765000000000),
+('国际小包价', null, null, null, 8, null, 1, 'admin', 1765000000000, 'admin', 1765000000000);
+
+insert into t_area (price_id, area_id, name, discount, volumetric_method) values
+(1, 1, '美国', 0.9, 5000), (1, 1, '英国', 0.9, 5000), (1, 2, '日本', null, 6000), (2, 1, '德国', null, 5000);
+
+insert into t_price_item (price_id, area_id, cargo_type, begin_weight, end_weight, price, price_type, unit_weight, unit_price, create_user, create_date, modify_user, modify_date) values
+(1, 1, 1, 0, 0.5, 120, 0, 0, 0, 'admin', 1765000000000, 'admin', 1765000000000),
+(1, 1, 1, 0.5, 20, 120, 2, 0.5, 30, 'admin', 1765000000000, 'admin', 1765100000000),
+(1, 2, 1, 0, 10, 0, 1, 1, 40, 'admin', 1765000000000, 'admin', 1765000000000),
+(2, 1, 1, 0, 2, 50, 0, 0, 0, 'admin', 1765000000000, 'admin', 1765000000000);

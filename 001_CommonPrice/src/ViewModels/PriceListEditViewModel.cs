@@ -1,6 +1,5 @@
 using Common.Price.Data;
 using Common.Utils;
-using DataAccess;
 using ICSharpCode.AvalonEdit.Document;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
@@ -216,7 +215,7 @@ namespace Common.Price.ViewModels
                 return;
             }
             var sql = @"select t.id,t.name,t.customs_fee,t.fuel_fee,t.pick_fee,t.ship_fee,t.pack_fee,t.check_fee,t.remote_fee,t.other_fee,t.tariff_fee,t.non_standard_fee,t.discount from t_price t where t.id = ?";
-            var row = DataRequest.QueryDictionary(sql, new object[] { this.Id });
+            var row = DataAccess.DataRequest.QueryDictionary(sql, new object[] { this.Id });
             if (row == null)
                 return;
             this.Name = Converter.Convert<string>(row["NAME"]);
@@ -268,7 +267,7 @@ namespace Common.Price.ViewModels
                     try
                     {
                         var body = JsonConvert.SerializeObject(data);
-                        var res = DataRequest.Post<int?>("/price/add", body, 300000, true);
+                        var res = DataAccess.DataRequest.Post<int?>("/price/add", body, 300000, true);
                         if(res.Status == "success")
                         {
                             Common.Utils.Toast.Show(Language.Get("Lang.SaveSuccess"));
@@ -316,7 +315,7 @@ namespace Common.Price.ViewModels
                     try
                     {
                         var body = JsonConvert.SerializeObject(info);
-                        var res = DataRequest.Post<int?>("/price/update", body, 300000, true);
+                        var res = DataAccess.DataRequest.Post<int?>("/price/update", body, 300000, true);
                         if (res.Status == "success")
                         {
                             Common.Utils.Toast.Show(Language.Get("Lang.SaveSuccess"));

@@ -1,5 +1,4 @@
 using Common.Utils;
-using DataAccess;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
 using Microsoft.Win32;
@@ -443,8 +442,8 @@ namespace Common.Price.ViewModels
             }
             string sql = string.Format(BaseSql, str);
             DataTable price = parameters.Length > 0
-                ? DataRequest.Query(sql, parameters, DataColumnUtils.IsSelectedDefaultFalse)
-                : DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
+                ? DataAccess.DataRequest.Query(sql, parameters, DataColumnUtils.IsSelectedDefaultFalse)
+                : DataAccess.DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
             foreach (DataRow dataRow in price.Rows)
             {
                 var btAdverssJK = "";
@@ -530,7 +529,7 @@ namespace Common.Price.ViewModels
                                       (t.discount * 100) || '%'
                                    end) as discount,
                                      t.VOLUMETRIC_METHOD from t_area t where t.price_id = ? group by t.area_id,t.discount,t.VOLUMETRIC_METHOD";
-            Area = DataRequest.Query(sql, new object[] { PriceId }, DataColumnUtils.IsSelectedDefaultFalse);
+            Area = DataAccess.DataRequest.Query(sql, new object[] { PriceId }, DataColumnUtils.IsSelectedDefaultFalse);
             AreaSelectedIndex = 0;
         }
 
@@ -564,7 +563,7 @@ namespace Common.Price.ViewModels
                            and t.cargo_type = ?
                       order by t.begin_weight
                         ";
-            PriceItem = DataRequest.Query(sql, new object[] { PriceId, AreaId, CargoType }, DataColumnUtils.IsSelectedDefaultFalse);
+            PriceItem = DataAccess.DataRequest.Query(sql, new object[] { PriceId, AreaId, CargoType }, DataColumnUtils.IsSelectedDefaultFalse);
         }
 
         /// <summary>
@@ -650,7 +649,7 @@ namespace Common.Price.ViewModels
                 }
 
                 string json = JsonConvert.SerializeObject(data);
-                Result<int?> result = DataRequest.Post<int?>("/price/addItem", json, 300000, true);
+                Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/addItem", json, 300000, true);
                 if (result.Status == "success")
                 {
                     Toast.Show(Language.Get("Lang.SaveSuccess"));
@@ -679,7 +678,7 @@ namespace Common.Price.ViewModels
                     memo = "",
                 };
                 string json = JsonConvert.SerializeObject(data);
-                Result<int?> result = DataRequest.Post<int?>("/price/updateItem", json, 300000, true);
+                Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/updateItem", json, 300000, true);
                 if (result.Status == "success")
                 {
                     Toast.Show(Language.Get("Lang.SaveSuccess"));
@@ -747,7 +746,7 @@ namespace Common.Price.ViewModels
                 , type = 1
             };
             string json = JsonConvert.SerializeObject(data);
-            Result<int?> result = DataRequest.Post<int?>("/price/copy", json, 300000, true);
+            Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/copy", json, 300000, true);
             if (result.Status == "success")
             {
                 Toast.Show(Language.Get("Lang.DoSuccess"));
@@ -790,7 +789,7 @@ namespace Common.Price.ViewModels
                 var result1 = MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.Permission.R_Price"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
                 if (result1 == MessageBoxResult.OK)
                 {
-                    Result<int?> result = DataRequest.Post<int?>("/price/delete", json, 300000, true);
+                    Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/delete", json, 300000, true);
                     if (result.Status == "success")
                     {
                         Toast.Show(Language.Get("Lang.DeleteSuccess"));
@@ -833,7 +832,7 @@ namespace Common.Price.ViewModels
                 data.Add("id", Converter.Convert<long>(Row["ID"]));
                 list.Add(data);
                 string json = JsonConvert.SerializeObject(list);
-                Result<int?> result = DataRequest.Post<int?>("/price/deleteItem", json, 300000, true);
+                Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/deleteItem", json, 300000, true);
                 if (result.Status == "success")
                 {
                     Toast.Show(Language.Get("Lang.DeleteSuccess"));
@@ -920,7 +919,7 @@ namespace Common.Price.ViewModels
                 if (result1 == MessageBoxResult.OK)
                 {
                     string json = JsonConvert.SerializeObject(list);
-                    Result<int?> result = DataRequest.Post<int?>("/price/addBatchItem", json, 300000, true);
+                    Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/addBatchItem", json, 300000, true);
                     if (result.Status == "success")
                     {
                         Toast.Show(Language.Get("Lang.SaveSuccess"));

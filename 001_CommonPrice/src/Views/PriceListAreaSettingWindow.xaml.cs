@@ -1,7 +1,10 @@
 /*
- * Code-behind whose constructor only loads this window's markup, which holds one empty Grid.
+ * Code-behind of the area setting window: loads the price list's areas when the window opens and
+ * hands a selected area to the view model.
  */
+using Common.Price.ViewModels;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace Common.Price.Views
 {
@@ -13,6 +16,16 @@ namespace Common.Price.Views
         public PriceListAreaSettingWindow()
         {
             InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as PriceListAreaSettingViewModel).Load();
+        }
+
+        private void Area_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as PriceListAreaSettingViewModel).AreaSelected();
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
- * Window class with no logic beyond loading its XAML, which contains one empty Grid.
+ * Code-behind of the price list edit window: loads the price list when the window opens.
  */
+using Common.Price.ViewModels;
 using System.Windows;
 
 namespace Common.Price.Views
@@ -13,6 +14,11 @@ namespace Common.Price.Views
         public PriceListEditWindow()
         {
             InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as PriceListEditViewModel).QueryCommand.Execute(null);
         }
     }
 }

@@ -1,6 +1,9 @@
 /*
- * Page that the plug-in's menu entry opens by pack URI; its constructor only loads the markup.
+ * Page that the plug-in's menu entry opens by pack URI. It loads the price lists when it opens and
+ * hands each list's selection to the view model.
  */
+using Common.Price.ViewModels;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace Common.Price.Views
@@ -13,6 +16,31 @@ namespace Common.Price.Views
         public PriceListManagementPage()
         {
             InitializeComponent();
+        }
+
+        private PriceListManagementViewModel ViewModel
+        {
+            get { return DataContext as PriceListManagementViewModel; }
+        }
+
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
+            ViewModel.RefreshCommand.Execute(null);
+        }
+
+        private void Price_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ViewModel.PriceSelectedCommand.Execute(null);
+        }
+
+        private void Area_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ViewModel.AreaSelectedCommand.Execute(null);
+        }
+
+        private void PriceItem_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ViewModel.PriceItemSelectionChangedCommand.Execute(null);
         }
     }
 }

@@ -34,6 +34,19 @@ namespace Server
                 throw new ServerException("未知路径 " + path);
             }
             string table = "t_" + Snake(parts[0]);
+            switch (path)
+            {
+                case "/price/copy":
+                    return CopyPrice(body);
+                case "/price/addItem":
+                    return Add("t_price_item", body);
+                case "/price/updateItem":
+                    return Update("t_price_item", body);
+                case "/price/deleteItem":
+                    return Delete("t_price_item", body);
+                case "/price/addBatchItem":
+                    return body.EnumerateArray().Select(row => Add("t_price_item", row)).Count();
+            }
             switch (parts[1])
             {
                 case "add":
@@ -108,6 +121,30 @@ namespace Server
                 throw new ServerException($"{table} 没有 id 为 {id} 的记录");
             }
             return count;
+        }
+
+        /// <summary>
+        /// Copies a price list with its items and areas under the name "name-副本"; refused when that name exists.
+        /// </summary>
+        public long CopyPrice(JsonElement body)
+        {
+            var id = Database.Value(body.EnumerateObject().First(p => Snake(p.Name) == "id").Value);
+            string name = _database.Scalar("select name from t_price where id = @p1", id) as string
+                ?? throw new ServerException("t_price 没有 id 为 " + id + " 的记录");
+            name += "-副本";
+            if (_database.Scalar("select count(*) from t_price where name = @p1", name) is long n && n > 0)
+            {
+                throw new ServerException("价格表 " + name + " 已存在");
+            }
+            var columns = _database.Columns("t_price").Where(c => c != "id" && c != "name").ToList();
+            _database.Execute($"insert into t_price (name,{string.Join(",", columns)}) select @p1,{string.Join(",", columns)} from t_price where id = @p2", name, id);
+            long copy = (long)_database.Scalar("select last_insert_rowid()");
+            foreach (var table in new[] { "t_price_item", "t_area" })
+            {
+                columns = _database.Columns(table).Where(c => c != "id" && c != "price_id").ToList();
+                _database.Execute($"insert into {table} (price_id,{string.Join(",", columns)}) select @p1,{string.Join(",", columns)} from {table} where price_id = @p2", copy, id);
+            }
+            return copy;
         }
 
         public int Delete(string table, JsonElement rows)
