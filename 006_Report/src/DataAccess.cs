@@ -2,7 +2,6 @@
  * Holds the one static DataRequest that every query shares; PluginImpl.Started assigns it.
  */
 using Common;
-using PluginAPI.LocalStorage;
 
 namespace Report
 {

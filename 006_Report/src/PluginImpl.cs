@@ -7,7 +7,6 @@
  */
 using Common;
 using PluginAPI;
-using PluginAPI.LocalStorage;
 using Report.Views;
 using System;
 using System.ComponentModel.Composition;

@@ -144,3 +144,40 @@ insert into t_price_item (price_id, area_id, cargo_type, begin_weight, end_weigh
 (1, 1, 1, 0.5, 20, 120, 2, 0.5, 30, 'admin', 1765000000000, 'admin', 1765100000000),
 (1, 2, 1, 0, 10, 0, 1, 1, 40, 'admin', 1765000000000, 'admin', 1765000000000),
 (2, 1, 1, 0, 2, 50, 0, 0, 0, 'admin', 1765000000000, 'admin', 1765000000000);
+
+-- a report: its SQL with one ? for each variable, in order; variables one a line, "name" or "name=dictionary"
+create table t_report (
+    id integer primary key autoincrement,
+    name text not null,
+    sql text,
+    variables text,
+    memo text,
+    create_user text, create_date timestamp, modify_user text, modify_date timestamp
+);
+
+-- a dictionary is the rows that share a name
+create table t_report_dictionary (
+    id integer primary key autoincrement,
+    name text not null,
+    code text not null,
+    text text,
+    create_user text, create_date timestamp, modify_user text, modify_date timestamp
+);
+
+-- type ROLE, ORGANIZATION or USER; target_id the id of that role, organization or user
+create table t_report_permission (
+    id integer primary key autoincrement,
+    report_id integer not null,
+    type text not null,
+    target_id integer not null,
+    create_user text, create_date timestamp, modify_user text, modify_date timestamp
+);
+
+insert into t_report_dictionary (name, code, text) values
+('客户状态', '0', '待审核'), ('客户状态', '1', '审核通过'), ('客户状态', '2', '审核拒绝');
+
+insert into t_report (name, sql, variables, memo, create_user, create_date, modify_user, modify_date) values
+('按状态查询客户', 'select t.name as 客户, t.contact as 联系人, t.phone as 电话, t.address as 地址 from t_customer t where t.status = ?', '客户状态=客户状态', '按审核状态列出客户', 'admin', 1765000000000, 'admin', 1765000000000),
+('订单列表', 'select t.waybill_num as 运单号, t.receiver_name as 收件人, t.status as 状态 from t_order t', null, null, 'admin', 1765000000000, 'admin', 1765000000000);
+
+insert into t_report_permission (report_id, type, target_id) values (1, 'ROLE', 1), (2, 'ROLE', 1), (2, 'USER', 2);

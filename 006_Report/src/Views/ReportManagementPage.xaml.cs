@@ -1,6 +1,7 @@
 /*
  * Code-behind for the report management page; it also strips the toolbar's default chrome on load.
  */
+using Report.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -15,6 +16,11 @@ namespace Report.Views
         {
             InitializeComponent();
         }
+        private void Reports_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as ReportManagementViewModel).ReportSelected();
+        }
+
         private void ToolBar_Loaded(object sender, RoutedEventArgs e)
         {
             var toolBar = sender as ToolBar;

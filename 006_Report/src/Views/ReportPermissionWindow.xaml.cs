@@ -5,6 +5,7 @@
 using Common;
 using Report.Models;
 using System.Windows;
+using Report.ViewModels;
 using System.Windows.Controls;
 
 namespace Report.Views
@@ -17,6 +18,11 @@ namespace Report.Views
         public ReportPermissionWindow()
         {
             InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as ReportPermissionViewModel).Load();
         }
 
     }

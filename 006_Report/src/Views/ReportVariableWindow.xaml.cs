@@ -4,7 +4,6 @@
  */
 using Common;
 using Common.Utils;
-using Report.Controls;
 using Report.Data;
 using Report.Models;
 using System.Windows;

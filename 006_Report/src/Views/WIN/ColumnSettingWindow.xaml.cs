@@ -5,7 +5,7 @@
  * Pressing OK renumbers DisplayIndex for the selected columns in that order and returns them in
  * SelectedColumns.
  */
-using Report.Models;
+using Common.Ext.Models;
 using System;
 using System.Collections.Generic;
 using System.Windows;

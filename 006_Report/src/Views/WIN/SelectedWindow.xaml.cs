@@ -3,7 +3,6 @@
  */
 using Common;
 using Common.Utils;
-using Report.Controls;
 using Report.Data;
 using Report.Models;
 using System.Windows;
