@@ -97,12 +97,14 @@ namespace Common.Price.ViewModels
         /// <summary>
         /// 选中分区时，勾选它的目的地
         /// </summary>
-        public void AreaSelected()
+        /// <param name="areaId">选中的分区号，没有选中时为空</param>
+        public void AreaSelected(object areaId)
         {
-            if (AreaId == null)
+            if (areaId == null)
             {
                 return;
             }
+            AreaId = Converter.Convert<int?>(areaId);
             var rows = AreaRows();
             if (rows == null)
             {

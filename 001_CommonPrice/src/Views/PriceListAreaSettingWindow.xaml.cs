@@ -25,7 +25,7 @@ namespace Common.Price.Views
 
         private void Area_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            (DataContext as PriceListAreaSettingViewModel).AreaSelected();
+            (DataContext as PriceListAreaSettingViewModel).AreaSelected((sender as DataGrid).SelectedValue);
         }
     }
 }

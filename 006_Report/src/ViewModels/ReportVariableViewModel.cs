@@ -17,7 +17,13 @@ namespace Report.ViewModels
         public DelegateCommand<Window> OKCommand { get; private set; }
         public DelegateCommand<Window> CancelCommand { get; private set; }
 
-        public IList<ReportVariable> Variables { get; set; }
+        private IList<ReportVariable> _variables;
+
+        public IList<ReportVariable> Variables
+        {
+            get { return _variables; }
+            set { _variables = value; RaisePropertyChanged("Variables"); }
+        }
 
         public ReportVariableViewModel()
         {

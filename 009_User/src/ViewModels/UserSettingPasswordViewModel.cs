@@ -14,7 +14,13 @@ namespace User.ViewModels
     {
         public int? Id { get; set; }
 
-        public string Account { get; set; }
+        private string _account;
+
+        public string Account
+        {
+            get { return _account; }
+            set { _account = value; RaisePropertyChanged("Account"); }
+        }
 
         public bool Save(string password, string confirmPassword)
         {
