@@ -46,7 +46,7 @@ namespace Server
                 {
                     answer = new Dictionary<string, object> { ["status"] = "success", ["message"] = null, ["data"] = Handle(database, context.Request, body) };
                 }
-                catch (Exception e) when (e is ServerException || e is SqliteException || e is JsonException || e is InvalidOperationException || e is FormatException)
+                catch (Exception e)
                 {
                     answer = new Dictionary<string, object> { ["status"] = "error", ["message"] = e.Message, ["data"] = null };
                 }
