@@ -35,7 +35,7 @@ create table t_user (
 );
 
 insert into t_role (name, description, permission, create_user, create_date, status) values
-('管理员', '全部权限', 'W_Price,R_Price,W_ClientAuditing,R_ClientAuditing,W_ClientManage,R_Client,W_ReportContent,W_ReportSettings,W_ReportDictionarySetting,W_Role,W_Organization,W_User,R_User', 'admin', 1765000000000, 1),
+('管理员', '全部权限', 'W_Price,W_ClientAuditing,W_ClientManage,W_ReportContent,W_ReportSettings,W_ReportDictionarySetting,W_Role,W_Organization,W_User', 'admin', 1765000000000, 1),
 ('只读', '只能查看', 'R_Price,R_ClientAuditing,R_Client,R_User', 'admin', 1765000000000, 1);
 
 insert into t_organization (name, alias, type, address, contact, phone, create_user, create_date, status, memo) values

@@ -186,8 +186,8 @@ namespace Common.Price.ViewModels
             if (DeleteRows())
             {
                 Toast.Show(Language.Get("Lang.DeleteSuccess"));
-                New();
                 Load();
+                New();
             }
         }
 

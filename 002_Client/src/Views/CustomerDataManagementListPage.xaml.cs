@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 
 namespace Client.Views
@@ -10,6 +11,14 @@ namespace Client.Views
         public CustomerDataManagementListPage()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// 保存前先提交表格中未结束的行编辑，否则这一行仍是未修改状态
+        /// </summary>
+        private void Save_Click(object sender, RoutedEventArgs e)
+        {
+            Grid.CommitEdit(DataGridEditingUnit.Row, true);
         }
     }
 }

@@ -1,5 +1,5 @@
 /*
- * Code-behind for the dictionary editing page; it only loads its content defined in XAML.
+ * Code-behind for the dictionary editing page; it loads its content defined in XAML and ends a pending row edit before Save.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -14,6 +14,14 @@ namespace Report.Views
         public ReportDictionaryPage()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// 保存前先提交表格中未结束的行编辑，否则这一行仍是未修改状态
+        /// </summary>
+        private void Save_Click(object sender, RoutedEventArgs e)
+        {
+            Grid.CommitEdit(DataGridEditingUnit.Row, true);
         }
     }
 }
