@@ -892,12 +892,13 @@ namespace Common.Price.ViewModels
                 List<dynamic> list = new List<dynamic>();
                 foreach (DataRow dr in dataTable.Rows)
                 {
+                    int? priceType = null;
                     switch (dr["PRICE_TYPE"] as string)
                     {
-                        case "速查": PriceType = 0; break;
-                        case "总乘": PriceType = 1; break;
-                        case "递增": PriceType = 2; break;
-                        case "直乘": PriceType = 3; break;
+                        case "速查": priceType = 0; break;
+                        case "总乘": priceType = 1; break;
+                        case "递增": priceType = 2; break;
+                        case "直乘": priceType = 3; break;
                     }
                     var data = new
                     {
@@ -907,7 +908,7 @@ namespace Common.Price.ViewModels
                         beginWeight = Converter.Convert<decimal?>(dr["BEGIN_WEIGHT"]),
                         endWeight = Converter.Convert<decimal?>(dr["END_WEIGHT"]),
                         price = Converter.Convert<decimal?>(dr["PRICE"]),
-                        priceType = PriceType,
+                        priceType = priceType,
                         unitWeight = Converter.Convert<decimal?>(dr["UNIT_WEIGHT"]),
                         unitPrice = Converter.Convert<decimal?>(dr["UNIT_PRICE"]),
                         memo = "",
