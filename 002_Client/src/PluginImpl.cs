@@ -2,8 +2,8 @@
  * Exported to MEF as an IPlugin; when the host calls Started, it points the shared DataAccess
  * request at the configured server using the stored account credentials. It then takes any
  * existing localized customer-management menu out of the host's list, adds review or
- * data-management entries for matching permission codes, and puts the menu back only if an entry
- * was added.
+ * data-management entries for matching permission codes, each once, and puts the menu back if it
+ * holds an entry, its own or another plug-in's.
  */
 using System;
 using System.Collections.Generic;
@@ -73,18 +73,18 @@ namespace Client
             int ToAdd = 0;
             foreach (string str in Permission)
             {
-                if (str.ToString() == "W_ClientAuditing" || str.ToString() == "R_ClientAuditing")
+                if ((str.ToString() == "W_ClientAuditing" || str.ToString() == "R_ClientAuditing") && !temp1.Items.Contains(temp2))
                 {
                     temp1.Items.Add(temp2);
                     ToAdd++;
                 }
-                if(str.ToString() == "W_ClientManage" || str.ToString() == "R_Client")
+                if((str.ToString() == "W_ClientManage" || str.ToString() == "R_Client") && !temp1.Items.Contains(temp3))
                 {
                     temp1.Items.Add(temp3);
                     ToAdd++;
                 }
             }
-            if(ToAdd > 0)
+            if(ToAdd > 0 || temp1.Items.Count > 0)
             {
                 menu1.Add(temp1);
             }
