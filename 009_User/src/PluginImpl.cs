@@ -76,7 +76,7 @@ namespace User
                     result++;
                 }
 
-                if (s.ToString() == "W_User" || s.ToString() == "R_User")
+                if ((s.ToString() == "W_User" || s.ToString() == "R_User") && !UMMenu.Items.Contains(menu2))
                 {
                     UMMenu.Items.Add(menu2);
                     result++;

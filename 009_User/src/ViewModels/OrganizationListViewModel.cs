@@ -49,7 +49,7 @@ namespace User.ViewModels
             set { _row = value; RaisePropertyChanged("Row"); }
         }
 
-        private Visibility _menuVisible;
+        private Visibility _menuVisible = Visibility.Collapsed;
 
         public Visibility MenuVisible
         {
@@ -97,13 +97,13 @@ namespace User.ViewModels
 
             if (!string.IsNullOrEmpty(sql))
             {
+                DataTable?.Clear();
+                IsLoading = true;
                 BackgroundWorker backgroundWorker = new BackgroundWorker();
                 backgroundWorker.DoWork += (sender, e) =>
                 {
                     try
                     {
-                        DataTable?.Clear();
-                        IsLoading = true;
                         DataTable dt = DataAccess.DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
                         e.Result = dt;
                     }
@@ -130,13 +130,13 @@ namespace User.ViewModels
                 string sql = string.Format(BaseSql, "where 1=1");
                 if (!string.IsNullOrEmpty(BaseSql))
                 {
+                    DataTable?.Clear();
+                    IsLoading = true;
                     BackgroundWorker backgroundWorker = new BackgroundWorker();
                     backgroundWorker.DoWork += (sender, e) =>
                     {
                         try
                         {
-                            DataTable?.Clear();
-                            IsLoading = true;
                             DataTable dt = DataAccess.DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
                             e.Result = dt;
                         }
