@@ -140,6 +140,11 @@ namespace TMS.Deliver.ViewModels
         /// </summary>
         private void ConfirmReceipt()
         {
+            if (Dic?["ID"] == null)
+            {
+                MessageBox.Show(Language.Get("Lang.NoOrder"));
+                return;
+            }
             string body = JsonConvert.SerializeObject(new
             {
                 ID = Converter.Convert<int?>(Dic["ID"].ToString()),
