@@ -34,12 +34,11 @@ namespace Report.Views.WIN
             DependencyProperty.Register("ShowLineNumbers", typeof(bool), typeof(TextWindow), new PropertyMetadata(false));
 
 
-        public static readonly DependencyProperty IsEditableProperty = DependencyProperty.Register("IsEditable", typeof(bool), typeof(TextWindow), new PropertyMetadata(false));
+        public static readonly DependencyProperty IsEditableProperty = DependencyProperty.Register("IsEditable", typeof(bool), typeof(TextWindow), new PropertyMetadata(false, (d, e) => d.SetValue(IsEditableVisibleProperty, (bool)e.NewValue ? "Visible" : "Collapsed")));
 
         /// <summary>
-        /// Holds "Visible" or "Collapsed" as a string and is updated only by the IsEditable CLR
-        /// setter. A binding or SetValue on IsEditableProperty bypasses that setter and leaves this
-        /// value unchanged.
+        /// Holds "Visible" or "Collapsed" as a string and follows IsEditableProperty through its
+        /// change callback, so a binding or SetValue keeps it in step as the CLR setter does.
         /// </summary>
         private static readonly DependencyProperty IsEditableVisibleProperty =
             DependencyProperty.Register("IsEditableVisible", typeof(string), typeof(TextWindow), new PropertyMetadata("Collapsed"));
@@ -86,8 +85,8 @@ namespace Report.Views.WIN
             set
             {
                 // HighlightingManager returns null for an unknown name, which leaves the text
-                // without highlighting.
-                SyntaxHighlighting = ICSharpCode.AvalonEdit.Highlighting.HighlightingManager.Instance.GetDefinition(value);
+                // without highlighting; a null name is not looked up, as the lookup refuses it.
+                SyntaxHighlighting = value == null ? null : ICSharpCode.AvalonEdit.Highlighting.HighlightingManager.Instance.GetDefinition(value);
             }
         }
 
