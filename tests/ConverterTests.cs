@@ -15,10 +15,11 @@ namespace Tests
         }
 
         [Fact]
-        public void PlainValueTypeGivesDBNullForMissingValue()
+        public void PlainValueTypeGivesDBNullForARowAndDefaultForAValue()
         {
             Assert.Equal(DBNull.Value, (object)Converter.Convert(null, typeof(int)));
             Assert.Null(Converter.Convert<string>(DBNull.Value));
+            Assert.Equal(0, Converter.Convert<int>(null));
         }
 
         [Fact]

@@ -6,15 +6,16 @@ namespace Tests
 {
     public class DataRequestTests
     {
-        private const string Answer = @"{""status"":""success"",""message"":null,""data"":{""columnCount"":2,
-            ""columnNames"":[""ID"",""ROLE_NAME""],
-            ""columnMeta"":[{""name"":""ID"",""javaType"":""java.lang.Integer"",""idx"":1},{""name"":""ROLE_NAME"",""javaType"":""java.lang.String"",""idx"":2}],
-            ""data"":[[3,""管理员""],[5,""只读""]]}}";
+        private const string Answer = @"{""status"":""success"",""message"":null,""data"":{""columnCount"":3,
+            ""columnNames"":[""ID"",""ROLE_NAME"",""STATUS""],
+            ""columnMeta"":[{""name"":""ID"",""javaType"":""java.lang.Integer"",""idx"":1},{""name"":""ROLE_NAME"",""javaType"":""java.lang.String"",""idx"":2},{""name"":""STATUS"",""javaType"":""java.lang.Integer"",""idx"":3}],
+            ""data"":[[3,""管理员"",1],[5,""只读"",null]]}}";
 
         public class Role
         {
             public int Id { get; set; }
             public string RoleName { get; set; }
+            public int? Status { get; set; }
         }
 
         private static DataRequest Request(ProtocolServer server)
@@ -46,6 +47,8 @@ namespace Tests
                 Assert.Equal(2, roles.Count);
                 Assert.Equal(5, roles[1].Id);
                 Assert.Equal("只读", roles[1].RoleName);
+                Assert.Equal(1, roles[0].Status);
+                Assert.Null(roles[1].Status);
             }
         }
     }

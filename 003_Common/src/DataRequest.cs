@@ -59,22 +59,24 @@ namespace Common {
                 }
 
                 //发送请求并获取相应回应数据
-                var response = request.GetResponse();
-                Stream stream = response.GetResponseStream();
+                Result<JSONTable> result;
+                using (var response = request.GetResponse()) {
+                    Stream stream = response.GetResponseStream();
 
-                //直接通过UTF8加载
-                StreamReader streamReader = new StreamReader(stream);
-                string s = streamReader.ReadToEnd();
-                //记录结束时间
-                TimeSpan eTime = new TimeSpan(DateTime.Now.Ticks);
+                    //直接通过UTF8加载
+                    StreamReader streamReader = new StreamReader(stream);
+                    string s = streamReader.ReadToEnd();
+                    //记录结束时间
+                    TimeSpan eTime = new TimeSpan(DateTime.Now.Ticks);
 
-                //计算时差：
-                TimeSpan diff = eTime.Subtract(sTime).Duration();
+                    //计算时差：
+                    TimeSpan diff = eTime.Subtract(sTime).Duration();
 
-                string useTime = diff.Hours.ToString() + " h " + diff.Minutes.ToString() + " min " + diff.Seconds.ToString() + " s " + diff.Milliseconds.ToString() + " ms ";
-                _logger.Debug("页面执行所用时间:" + useTime);
-                Result<JSONTable> result = JsonConvert.DeserializeObject<Result<Common.JSONTable>>(s);
-                streamReader.Close();
+                    string useTime = diff.Hours.ToString() + " h " + diff.Minutes.ToString() + " min " + diff.Seconds.ToString() + " s " + diff.Milliseconds.ToString() + " ms ";
+                    _logger.Debug("页面执行所用时间:" + useTime);
+                    result = JsonConvert.DeserializeObject<Result<Common.JSONTable>>(s);
+                    streamReader.Close();
+                }
 
                 if (Result<JSONTable>.SUCCESS.Equals(result.Status)) {
                     DataTable dataTable = new DataTable();
@@ -283,8 +285,7 @@ namespace Common {
                 var type = typeof(T);
                 if (type.Equals(typeof(string)) || type.Equals(typeof(int)) || type.Equals(typeof(int?)) || type.Equals(typeof(short)) || type.Equals(typeof(short?)) || type.Equals(typeof(long)) || type.Equals(typeof(long?)) ||
                     type.Equals(typeof(decimal)) || type.Equals(typeof(decimal?)) || type.Equals(typeof(bool)) || type.Equals(typeof(bool?))) {
-                    dynamic t = Converter.Convert(row[0], type);
-                    return t;
+                    return Converter.Convert<T>(row[0]);
                 } else {
                     T entity = Activator.CreateInstance<T>();
                     foreach (DataColumn column in columns) {
@@ -293,7 +294,7 @@ namespace Common {
                         try {
                             var setProperty = type.GetProperty(prop);
                             if (setProperty != null) {
-                                var val = Convert.ChangeType(row[col], setProperty.PropertyType);
+                                var val = Converter.Convert(row[col], setProperty.PropertyType);
                                 setProperty.SetValue(entity, val);
                             }
                         } catch (Exception) {
@@ -337,14 +338,16 @@ namespace Common {
             }
 
             //发送请求并获取相应回应数据
-            var response = request.GetResponse();
-            Stream stream = response.GetResponseStream();
+            Result<Common.JSONTable> result;
+            using (var response = request.GetResponse()) {
+                Stream stream = response.GetResponseStream();
 
-            //直接通过UTF8加载
-            StreamReader streamReader = new StreamReader(stream);
-            string s = streamReader.ReadToEnd();
-            Result<Common.JSONTable> result = JsonConvert.DeserializeObject<Result<Common.JSONTable>>(s);
-            streamReader.Close();
+                //直接通过UTF8加载
+                StreamReader streamReader = new StreamReader(stream);
+                string s = streamReader.ReadToEnd();
+                result = JsonConvert.DeserializeObject<Result<Common.JSONTable>>(s);
+                streamReader.Close();
+            }
             if (Result<JSONTable>.SUCCESS.Equals(result.Status)) {
                 var listT = new List<T>();
                 Common.JSONTable jsonTable = result.Data;
@@ -362,7 +365,7 @@ namespace Common {
                             try {
                                 var setProperty = type.GetProperty(prop);
                                 if (setProperty != null) {
-                                    var val = Convert.ChangeType(objs[column.Idx - 1], setProperty.PropertyType);
+                                    var val = Converter.Convert(objs[column.Idx - 1], setProperty.PropertyType);
                                     setProperty.SetValue(entity, val);
                                 }
                             } catch (Exception error) {
@@ -402,18 +405,18 @@ namespace Common {
             request.KeepAlive = true;//使用Keep-Alive
             request.Timeout = timeout;
 
-            if (!string.IsNullOrEmpty(json)) {
-                //向服务器请求数据
-                byte[] bs = Encoding.UTF8.GetBytes(json);
-                //发送数据的长度
-                request.ContentLength = bs.Length;
-                using (Stream reqStream = request.GetRequestStream()) {
-                    ///发送请求
-                    reqStream.Write(bs, 0, bs.Length);
-                    reqStream.Close();
-                }
-            }
             try {
+                if (!string.IsNullOrEmpty(json)) {
+                    //向服务器请求数据
+                    byte[] bs = Encoding.UTF8.GetBytes(json);
+                    //发送数据的长度
+                    request.ContentLength = bs.Length;
+                    using (Stream reqStream = request.GetRequestStream()) {
+                        ///发送请求
+                        reqStream.Write(bs, 0, bs.Length);
+                        reqStream.Close();
+                    }
+                }
                 var response = (HttpWebResponse)request.GetResponse();
                 Stream stream = response.GetResponseStream();
 
@@ -460,7 +463,7 @@ namespace Common {
         public Result<T> Post<T>(string url, string json, int timeout = 300000, bool alert = true) {
             string s = Post(url, json, timeout, alert);
             if (s == null) {
-                s = "";
+                return new Result<T> { Status = Result<T>.ERROR };
             }
             var result = JsonConvert.DeserializeObject<Result<T>>(s);
             return result;
@@ -480,7 +483,7 @@ namespace Common {
                     if (i > 0) {
                         builder.Append("&");
                     }
-                    builder.AppendFormat("{0}={1}", item.Key, item.Value);
+                    builder.AppendFormat("{0}={1}", HttpUtility.UrlEncode(item.Key), HttpUtility.UrlEncode(item.Value));
                     i++;
                 }
                 _logger.Debug("提交数据到：" + URL + uri + "超时设置" + timeout + "毫秒");

@@ -34,7 +34,7 @@ namespace Common {
 
         public string this[string key, string[] args] {
             get {
-                string format = _resource[key] as string;
+                string format = this[key];
                 string[] texts = new string[args.Length];
                 for (var i = 0; i < args.Length; i++) {
                     texts[i] = _resource[args[i]] as string;

@@ -12,7 +12,11 @@ namespace Common.Converters
             bool? nullable = null;
             if (value != null)
             {
-                if (value is string)
+                if (value is bool)
+                {
+                    nullable = (bool)value;
+                }
+                else if (value is string)
                 {
                     if (((string)value).ToLower().Equals("true"))
                     {
@@ -70,7 +74,11 @@ namespace Common.Converters
             bool? nullable = null;
             if (value != null)
             {
-                if (value is string)
+                if (value is bool)
+                {
+                    nullable = (bool)value;
+                }
+                else if (value is string)
                 {
                     if (((string)value).ToLower().Equals("true"))
                     {

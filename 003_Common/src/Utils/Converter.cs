@@ -8,7 +8,8 @@ namespace Common.Utils
         public static T Convert<T>(object value)
         {
             Type t = typeof(T);
-            return Convert(value, t);
+            var result = Convert(value, t);
+            return result is DBNull ? default(T) : result;
         }
 
         public static dynamic Convert(object value, Type type)
@@ -80,7 +81,7 @@ namespace Common.Utils
             }
             catch (Exception)
             {
-                return 0;
+                return type.IsValueType && !IsNullableType(type) ? Activator.CreateInstance(type) : null;
             }
         }
 

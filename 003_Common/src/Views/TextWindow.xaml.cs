@@ -54,7 +54,7 @@ namespace Common.Views
         public string TextLanguage
         {
             get { return SyntaxHighlighting == null ? null : SyntaxHighlighting.Name; }
-            set { SyntaxHighlighting = HighlightingManager.Instance.GetDefinition(value); }
+            set { SyntaxHighlighting = value == null ? null : HighlightingManager.Instance.GetDefinition(value); }
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace Common.Views
         public static readonly DependencyProperty IsEditableProperty =
             DependencyProperty.Register("IsEditable",
             typeof(bool),
-            typeof(TextWindow), new PropertyMetadata(false));
+            typeof(TextWindow), new PropertyMetadata(false, (d, e) => d.SetValue(IsEditableVisibleProperty, (bool)e.NewValue ? "Visible" : "Collapsed")));
 
         /// <summary>
         /// 可编辑时才显示的内容的可见性
