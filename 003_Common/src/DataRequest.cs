@@ -368,8 +368,7 @@ namespace Common {
                                     var val = Converter.Convert(objs[column.Idx - 1], setProperty.PropertyType);
                                     setProperty.SetValue(entity, val);
                                 }
-                            } catch (Exception error) {
-                                var message = error.Message;
+                            } catch (Exception) {
                             }
                         }
                         listT.Add(entity);
@@ -501,7 +500,7 @@ namespace Common {
                 //如果需要POST数据
                 byte[] data = Encoding.UTF8.GetBytes(builder.ToString());
                 //发送数据的长度
-                request.ContentLength = (long)data.Length;
+                request.ContentLength = data.Length;
 
                 using (Stream reqStream = request.GetRequestStream()) {
                     ///发送请求

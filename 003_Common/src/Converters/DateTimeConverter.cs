@@ -12,7 +12,7 @@ namespace Common.Converters
         private string DefaultFormat = "yyyy-MM-dd HH:mm:ss";
 
         #region Convert
-        object IValueConverter.Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        object IValueConverter.Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value != null && value != DBNull.Value && value is DateTime)//对时间进行判断
             {
@@ -27,15 +27,14 @@ namespace Common.Converters
             {
                 try
                 {
-                    long lng1999 = long.Parse(value.ToString());
-                    DateTime dt1999 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                    DateTime dt_ans = dt1999.AddMilliseconds(lng1999);
-                    DateTime ans = dt_ans;
+                    long milliseconds = long.Parse(value.ToString());
+                    DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+                    DateTime date = epoch.AddMilliseconds(milliseconds);
 
-                    if (ans.Year == 1 && ans.Month == 1 && ans.Day == 1)
+                    if (date.Year == 1 && date.Month == 1 && date.Day == 1)
                         return null;
 
-                    return ans.ToString(string.IsNullOrWhiteSpace(parameter as string) ? DefaultFormat : parameter as string);
+                    return date.ToString(string.IsNullOrWhiteSpace(parameter as string) ? DefaultFormat : parameter as string);
                 }
                 catch
                 {
@@ -52,7 +51,7 @@ namespace Common.Converters
         {
             try
             {
-                System.Globalization.DateTimeFormatInfo info = new System.Globalization.DateTimeFormatInfo();
+                DateTimeFormatInfo info = new DateTimeFormatInfo();
                 info.FullDateTimePattern = string.IsNullOrWhiteSpace(parameter as string) ? DefaultFormat : parameter as string;
                 return Convert.ToDateTime(value, info);
             }

@@ -8,7 +8,6 @@ namespace Common.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            int num = 1;
             bool? nullable = null;
             if (value != null)
             {
@@ -29,38 +28,24 @@ namespace Common.Converters
                 }
                 else if (value is int)
                 {
-                    var nums = value as int?;
-                    var numeralBoolean = 0;
-                    if (nums == numeralBoolean)
+                    if ((int)value == 0)
                     {
                         nullable = false;
                     }
-                    else
+                    else if ((int)value == 1)
                     {
-                        nums = value as int?;
-                        numeralBoolean = 1;
-                        if (nums == numeralBoolean)
-                        {
-                            nullable = true;
-                        }
+                        nullable = true;
                     }
                 }
                 else if (value is decimal)
                 {
-                    var nums = value as decimal?;
-                    var numeralBoolean = (decimal)0; ;
-                    if (nums == numeralBoolean)
+                    if ((decimal)value == 0)
                     {
                         nullable = false;
                     }
-                    else
+                    else if ((decimal)value == 1)
                     {
-                        nums = value as decimal?;
-                        numeralBoolean = (decimal)num;
-                        if (nums == numeralBoolean)
-                        {
-                            nullable = true;
-                        }
+                        nullable = true;
                     }
                 }
                 return nullable == null ? null : new bool?(!nullable.Value);
@@ -70,7 +55,6 @@ namespace Common.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            int num = 1;
             bool? nullable = null;
             if (value != null)
             {
@@ -91,38 +75,24 @@ namespace Common.Converters
                 }
                 else if (value is int)
                 {
-                    var nums = value as int?;
-                    var numeralBoolean = 0;
-                    if (nums == numeralBoolean)
+                    if ((int)value == 0)
                     {
                         nullable = false;
                     }
-                    else
+                    else if ((int)value == 1)
                     {
-                        nums = value as int?;
-                        numeralBoolean = 1;
-                        if (nums == numeralBoolean)
-                        {
-                            nullable = true;
-                        }
+                        nullable = true;
                     }
                 }
                 else if (value is decimal)
                 {
-                    var nums = value as decimal?;
-                    var numeralBoolean = (decimal)0; ;
-                    if (nums == numeralBoolean)
+                    if ((decimal)value == 0)
                     {
                         nullable = false;
                     }
-                    else
+                    else if ((decimal)value == 1)
                     {
-                        nums = value as decimal?;
-                        numeralBoolean = (decimal)num;
-                        if (nums == numeralBoolean)
-                        {
-                            nullable = true;
-                        }
+                        nullable = true;
                     }
                 }
                 return nullable == null ? null : new bool?(!nullable.Value);

@@ -33,16 +33,14 @@ namespace Primary.Ext {
         }
 
         private static void OnValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e) {
-            dynamic o = GetNewValue(obj);
-            object s = GetOldValue(obj);
-            var ns = o == null && s == null;
-            if (ns) {
+            dynamic newValue = GetNewValue(obj);
+            object oldValue = GetOldValue(obj);
+            if (newValue == null && oldValue == null) {
                 SetEqual(obj, true);
             }
             else {
-                var n = o != null && s != null;
-                if (n) {
-                    if (o.Equals(s)) {
+                if (newValue != null && oldValue != null) {
+                    if (newValue.Equals(oldValue)) {
                         SetEqual(obj, true);
                     }
                     else {
