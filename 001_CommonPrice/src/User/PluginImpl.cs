@@ -28,19 +28,19 @@ namespace User
             Common.Price.DataAccess.DataRequest.Secret = Application.Current.Properties["Password"].ToString();
             Common.Price.DataAccess.DataRequest.URL = Application.Current.FindResource("server.url") as string;
 
-            var Menus = Environment.Menus;
-            Menu model_menu = new Menu();
-            model_menu.Name = "价格表管理";
-            model_menu.Runner = new Runner();
-            model_menu.Runner.Link = "pack://application:,,,/Common.Price;component/Views/PriceListManagementPage.xaml";
+            var menus = Environment.Menus;
+            Menu menu = new Menu();
+            menu.Name = "价格表管理";
+            menu.Runner = new Runner();
+            menu.Runner.Link = "pack://application:,,,/Common.Price;component/Views/PriceListManagementPage.xaml";
 
             // Permission is a comma-separated string and tokens are compared exactly, so "A,
             // R_Price", with its space, does not match.
-            string[] permission = Application.Current.Properties["Permission"].ToString().Split(new char[1] { ',' });
+            string[] permission = Application.Current.Properties["Permission"].ToString().Split(',');
             int count = 0;
             for (int i = 0; i < permission.Length; i++)
             {
-                if (permission[i].ToString() == "W_Price" || permission[i].ToString() == "R_Price")
+                if (permission[i] == "W_Price" || permission[i] == "R_Price")
                 {
                     count++;
                 }
@@ -49,7 +49,7 @@ namespace User
             // only once.
             if (count > 0)
             {
-                Menus.Add(model_menu);
+                menus.Add(menu);
             }
         }
     }

@@ -446,7 +446,7 @@ namespace Common.Price.ViewModels
                 : DataAccess.DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
             foreach (DataRow dataRow in price.Rows)
             {
-                var btAdverssJK = "";
+                var attrFees = "";
 
                 //附加费
                 var customs_fee = Converter.Convert<decimal?>(dataRow["CUSTOMS_FEE"]); //关税
@@ -456,62 +456,62 @@ namespace Common.Price.ViewModels
                 var pack_fee = Converter.Convert<decimal?>(dataRow["PACK_FEE"]); //包装费
                 var check_fee = Converter.Convert<decimal?>(dataRow["CHECK_FEE"]); //验视费
                 var other_fee = Converter.Convert<decimal?>(dataRow["OTHER_FEE"]); //其他
-                #region MyRegion
+                #region 附加费说明
                 if (customs_fee != null && customs_fee != 0)
                 {
-                    btAdverssJK = btAdverssJK + Language.Get("Lang.CustomsFee") + ":" + customs_fee;
+                    attrFees = attrFees + Language.Get("Lang.CustomsFee") + ":" + customs_fee;
                 }
                 if (!string.IsNullOrEmpty(fuel_fee))
                 {
-                    if (!string.IsNullOrEmpty(btAdverssJK))
+                    if (!string.IsNullOrEmpty(attrFees))
                     {
-                        btAdverssJK = btAdverssJK + "\r\n";
+                        attrFees = attrFees + "\r\n";
                     }
-                    btAdverssJK = btAdverssJK + Language.Get("Lang.FuelFee") + ":" + fuel_fee;
+                    attrFees = attrFees + Language.Get("Lang.FuelFee") + ":" + fuel_fee;
                 }
                 if (pick_fee != null && pick_fee != 0)
                 {
-                    if (!string.IsNullOrEmpty(btAdverssJK))
+                    if (!string.IsNullOrEmpty(attrFees))
                     {
-                        btAdverssJK = btAdverssJK + "\r\n";
+                        attrFees = attrFees + "\r\n";
                     }
-                    btAdverssJK = btAdverssJK + Language.Get("Lang.PickFee") + ":" + pick_fee;
+                    attrFees = attrFees + Language.Get("Lang.PickFee") + ":" + pick_fee;
                 }
                 if (ship_fee != null && ship_fee != 0)
                 {
-                    if (!string.IsNullOrEmpty(btAdverssJK))
+                    if (!string.IsNullOrEmpty(attrFees))
                     {
-                        btAdverssJK = btAdverssJK + "\r\n";
+                        attrFees = attrFees + "\r\n";
                     }
-                    btAdverssJK = btAdverssJK + Language.Get("Lang.ShipFee") + ":" + ship_fee;
+                    attrFees = attrFees + Language.Get("Lang.ShipFee") + ":" + ship_fee;
                 }
                 if (pack_fee != null && pack_fee != 0)
                 {
-                    if (!string.IsNullOrEmpty(btAdverssJK))
+                    if (!string.IsNullOrEmpty(attrFees))
                     {
-                        btAdverssJK = btAdverssJK + "\r\n";
+                        attrFees = attrFees + "\r\n";
                     }
-                    btAdverssJK = btAdverssJK + Language.Get("Lang.PackFee") + ":" + pack_fee;
+                    attrFees = attrFees + Language.Get("Lang.PackFee") + ":" + pack_fee;
                 }
                 if (check_fee != null && check_fee != 0)
                 {
-                    if (!string.IsNullOrEmpty(btAdverssJK))
+                    if (!string.IsNullOrEmpty(attrFees))
                     {
-                        btAdverssJK = btAdverssJK + "\r\n";
+                        attrFees = attrFees + "\r\n";
                     }
-                    btAdverssJK = btAdverssJK + Language.Get("Lang.CheckFee") + ":" + check_fee;
+                    attrFees = attrFees + Language.Get("Lang.CheckFee") + ":" + check_fee;
                 }
                 if (other_fee != null && other_fee != 0)
                 {
-                    if (!string.IsNullOrEmpty(btAdverssJK))
+                    if (!string.IsNullOrEmpty(attrFees))
                     {
-                        btAdverssJK = btAdverssJK + "\r\n";
+                        attrFees = attrFees + "\r\n";
                     }
-                    btAdverssJK = btAdverssJK + Language.Get("Lang.OtherFee") + ":" + other_fee;
+                    attrFees = attrFees + Language.Get("Lang.OtherFee") + ":" + other_fee;
                 }
                 #endregion
 
-                dataRow["ATTR_FEES"] = btAdverssJK;
+                dataRow["ATTR_FEES"] = attrFees;
             }
             Price = price;
         }
@@ -786,8 +786,8 @@ namespace Common.Price.ViewModels
                 data.Add("id", long.Parse(PriceId.ToString()));
                 list.Add(data);
                 string json = JsonConvert.SerializeObject(list);
-                var result1 = MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.Permission.R_Price"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
-                if (result1 == MessageBoxResult.OK)
+                var answer = MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.Permission.R_Price"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                if (answer == MessageBoxResult.OK)
                 {
                     Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/delete", json, 300000, true);
                     if (result.Status == "success")
@@ -879,7 +879,7 @@ namespace Common.Price.ViewModels
                 map.Add(Language.Get("Lang.UnitWeight"), "UNIT_WEIGHT");
                 map.Add(Language.Get("Lang.UnitPrice"), "UNIT_PRICE");
                 map.Add(Language.Get("Lang.Partition"), "AREA_ID");
-                DataTable dataTable = new DataTable();
+                DataTable dataTable;
                 if (type == "ImportMore")
                 {
                     dataTable = ExcelHelper.ExcelToTable(dlg.FileName, map, "Area");
@@ -916,8 +916,8 @@ namespace Common.Price.ViewModels
                     list.Add(data);
                 }
 
-                var result1 = MessageBox.Show(Language.Get("Lang.ConfirmExportAll"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
-                if (result1 == MessageBoxResult.OK)
+                var answer = MessageBox.Show(Language.Get("Lang.ConfirmExportAll"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                if (answer == MessageBoxResult.OK)
                 {
                     string json = JsonConvert.SerializeObject(list);
                     Result<int?> result = DataAccess.DataRequest.Post<int?>("/price/addBatchItem", json, 300000, true);
