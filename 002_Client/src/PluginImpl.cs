@@ -33,25 +33,25 @@ namespace Client
             // Each Started call replaces the shared request object, and Account and Password must
             // already be in the application properties or ToString throws.
             DataAccess.DataRequest = new DataRequest();
-            DataAccess.DataRequest.Key = System.Windows.Application.Current.Properties["Account"].ToString();
-            DataAccess.DataRequest.Secret = System.Windows.Application.Current.Properties["Password"].ToString();
+            DataAccess.DataRequest.Key = Application.Current.Properties["Account"].ToString();
+            DataAccess.DataRequest.Secret = Application.Current.Properties["Password"].ToString();
             DataAccess.DataRequest.URL = Application.Current.FindResource("server.url") as string;
-            IList<Menu> menu1 = PluginAPI.Environment.Menus;
-            Menu temp1 = new Menu()
+            IList<Menu> menus = PluginAPI.Environment.Menus;
+            Menu customerMenu = new Menu()
             {
                 Name = Data.Language.Get("Lang.CustomerManagement")
             };
             // Reusing a same-named menu lets the new entries merge into it; the break is required
             // because removing from the list would invalidate this foreach's enumerator.
-            foreach (Menu itemMenu in menu1) {
-                if (itemMenu.Name == temp1.Name)
+            foreach (Menu itemMenu in menus) {
+                if (itemMenu.Name == customerMenu.Name)
                 {
-                    temp1 = itemMenu;
-                    menu1.Remove(itemMenu);
+                    customerMenu = itemMenu;
+                    menus.Remove(itemMenu);
                     break;
                 }
             }
-            Menu temp2 = new Menu()
+            Menu reviewMenu = new Menu()
             {
                 Name = Data.Language.Get("Lang.CustomerRegistrationReview"),
                 Runner = new Runner()
@@ -59,7 +59,7 @@ namespace Client
                     Link = "pack://application:,,,/Client;component/Views/CustomerRegistrationReviewPage.xaml",
                 }
             };
-            Menu temp3 = new Menu()
+            Menu dataManagementMenu = new Menu()
             {
                 Name = Data.Language.Get("Lang.CustomerDataManagement"),
                 Runner = new Runner()
@@ -67,26 +67,26 @@ namespace Client
                     Link = "pack://application:,,,/Client;component/Views/CustomerDataManagementListPage.xaml",
                 }
             };
-            // For example, "R_Client,X" matches only the data-management check, so ToAdd becomes 1
+            // For example, "R_Client,X" matches only the data-management check, so toAdd becomes 1
             // and the menu is added to the list.
-            string[] Permission = System.Windows.Application.Current.Properties["Permission"].ToString().Split(',');
-            int ToAdd = 0;
-            foreach (string str in Permission)
+            string[] permissions = Application.Current.Properties["Permission"].ToString().Split(',');
+            int toAdd = 0;
+            foreach (string str in permissions)
             {
-                if ((str.ToString() == "W_ClientAuditing" || str.ToString() == "R_ClientAuditing") && !temp1.Items.Contains(temp2))
+                if ((str == "W_ClientAuditing" || str == "R_ClientAuditing") && !customerMenu.Items.Contains(reviewMenu))
                 {
-                    temp1.Items.Add(temp2);
-                    ToAdd++;
+                    customerMenu.Items.Add(reviewMenu);
+                    toAdd++;
                 }
-                if((str.ToString() == "W_ClientManage" || str.ToString() == "R_Client") && !temp1.Items.Contains(temp3))
+                if((str == "W_ClientManage" || str == "R_Client") && !customerMenu.Items.Contains(dataManagementMenu))
                 {
-                    temp1.Items.Add(temp3);
-                    ToAdd++;
+                    customerMenu.Items.Add(dataManagementMenu);
+                    toAdd++;
                 }
             }
-            if(ToAdd > 0 || temp1.Items.Count > 0)
+            if(toAdd > 0 || customerMenu.Items.Count > 0)
             {
-                menu1.Add(temp1);
+                menus.Add(customerMenu);
             }
         }
     }

@@ -47,7 +47,7 @@ namespace Report
             // the resource is not a string.
             DataAccess.DataRequest.URL = Application.Current.FindResource("server.url") as string;
 
-            var MenusList = PluginAPI.Environment.Menus;
+            var menus = PluginAPI.Environment.Menus;
 
             Menu reportManager = new Menu
             {
@@ -87,17 +87,17 @@ namespace Report
             int add = 0;
             foreach (var item in permission)
             {
-                if (item.ToString() == "W_ReportContent")
+                if (item == "W_ReportContent")
                 {
                     reportManager.Items.Add(reportContent);
                     add++;
                 }
-                if (item.ToString() == "W_ReportSettings")
+                if (item == "W_ReportSettings")
                 {
                     reportManager.Items.Add(reportSettings);
                     add++;
                 }
-                if (item.ToString() == "W_ReportDictionarySetting")
+                if (item == "W_ReportDictionarySetting")
                 {
                     reportManager.Items.Add(reportDicSettings);
                     add++;
@@ -107,7 +107,7 @@ namespace Report
             // child, while no matching code leaves the menu out.
             if (add > 0)
             {
-                MenusList.Add(reportManager);
+                menus.Add(reportManager);
             }
         }
     }

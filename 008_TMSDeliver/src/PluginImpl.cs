@@ -31,23 +31,23 @@ namespace TMS.Deliver
 
             IList<Menu> menus = PluginAPI.Environment.Menus;
 
-            string[] Role = Application.Current.Properties["Permission"].ToString().Split(',');
+            string[] permissions = Application.Current.Properties["Permission"].ToString().Split(',');
 
             Menu menu = new Menu();
             menu.Name = "自提管理";
             Menu subMenu = new Menu();
-            int isMenu = 0;
-            foreach (var item in Role)
+            int count = 0;
+            foreach (var item in permissions)
             {
-                if (item.ToString() == "W_Role")
+                if (item == "W_Role")
                 {
                     subMenu.Name = "取件";
                     subMenu.Runner = new Runner() { Link = @"pack://application:,,,/TMS.Deliver;component/Views/PickUpTheParcelPage.xaml" };
                     menu.Items.Add(subMenu);
-                    isMenu++;
+                    count++;
                 }
             }
-            if (isMenu > 0)
+            if (count > 0)
             {
                 menus.Add(menu);
             }

@@ -43,12 +43,12 @@ namespace User
             };
 
             IList<Menu> menus = PluginAPI.Environment.Menus;
-            Menu UMMenu = new Menu
+            Menu organizationUserMenu = new Menu
             {
                 Name = Language.Get("Lang.Menu.OrganizationUser")
             };
 
-            Menu menu2 = new Menu
+            Menu userManagementMenu = new Menu
             {
                 Name = Language.Get("Lang.Menu.UserManagement"),
                 Runner = new Runner()
@@ -57,7 +57,7 @@ namespace User
                 }
             };
 
-            Menu menu3 = new Menu()
+            Menu organizationMenu = new Menu()
             {
                 Name = Language.Get("Lang.Permission.W_Organization"),
                 Runner = new Runner()
@@ -66,26 +66,26 @@ namespace User
                 }
             };
 
-            string[] _po = Application.Current.Properties["Permission"].ToString().Split(',');
-            int result = 0;
-            foreach (string s in _po)
+            string[] permissions = Application.Current.Properties["Permission"].ToString().Split(',');
+            int count = 0;
+            foreach (string s in permissions)
             {
-                if (s.ToString() == "W_Organization")
+                if (s == "W_Organization")
                 {
-                    UMMenu.Items.Add(menu3);
-                    result++;
+                    organizationUserMenu.Items.Add(organizationMenu);
+                    count++;
                 }
 
-                if ((s.ToString() == "W_User" || s.ToString() == "R_User") && !UMMenu.Items.Contains(menu2))
+                if ((s == "W_User" || s == "R_User") && !organizationUserMenu.Items.Contains(userManagementMenu))
                 {
-                    UMMenu.Items.Add(menu2);
-                    result++;
+                    organizationUserMenu.Items.Add(userManagementMenu);
+                    count++;
                 }
             }
 
-            if (result > 0)
+            if (count > 0)
             {
-                menus.Add(UMMenu);
+                menus.Add(organizationUserMenu);
             }
         }
     }

@@ -34,16 +34,16 @@ namespace Report.Views.WIN
         private void StartCloseTimer(double time)
         {
             //实例化一个计时器
-            System.Windows.Threading.DispatcherTimer _closeTimer = new System.Windows.Threading.DispatcherTimer();
+            System.Windows.Threading.DispatcherTimer closeTimer = new System.Windows.Threading.DispatcherTimer();
 
             //定义计时器间隔为指定秒数
-            _closeTimer.Interval = TimeSpan.FromSeconds(time);
+            closeTimer.Interval = TimeSpan.FromSeconds(time);
 
             //挂载计时器触发方法
-            _closeTimer.Tick += new EventHandler(TimerTick);
+            closeTimer.Tick += TimerTick;
 
             //执行
-            _closeTimer.Start();
+            closeTimer.Start();
         }
 
         /// <summary>
@@ -53,10 +53,10 @@ namespace Report.Views.WIN
         {
             // The timer arrives as sender because no field keeps it; stopping it and removing the
             // handler means Close runs only once.
-            System.Windows.Threading.DispatcherTimer _closeTimer = (System.Windows.Threading.DispatcherTimer)sender;
+            System.Windows.Threading.DispatcherTimer closeTimer = (System.Windows.Threading.DispatcherTimer)sender;
             //暂停计时器
-            _closeTimer.Stop();
-            _closeTimer.Tick -= new EventHandler(TimerTick);
+            closeTimer.Stop();
+            closeTimer.Tick -= TimerTick;
             //关闭窗体对象
             this.Close();
         }
