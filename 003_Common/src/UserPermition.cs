@@ -8,8 +8,8 @@ namespace Common {
         public static bool HasPermition(string permitionCode) {
             string permition = Application.Current.Properties["Permission"] as string;
             List<string> permitions = Regex.Split(permition, ",", RegexOptions.IgnoreCase).ToList();
-            foreach (var temp in permitions) {
-                if (permitionCode.Equals(temp)) {
+            foreach (var code in permitions) {
+                if (permitionCode.Equals(code)) {
                     return true;
                 }
             }

@@ -68,7 +68,7 @@ namespace User.ViewModels
             AddCommand = new DelegateCommand(Add);
             DeleteCommand = new DelegateCommand(Delete);
             UpdateCommand = new DelegateCommand(Update);
-            SearchAction = new System.Action<string>(Search);
+            SearchAction = Search;
 
             BaseSql = @"select o.id,
 	                                                o.name,
@@ -221,15 +221,15 @@ namespace User.ViewModels
                 List<DataRow> delList = DataTable.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).ToList();
                 if (delList.Count > 0)
                 {
-                    MessageBoxResult _r = MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.Organization"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
-                    if (_r == MessageBoxResult.OK)
+                    MessageBoxResult answer = MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.Organization"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                    if (answer == MessageBoxResult.OK)
                     {
                         List<object> paramList = new List<object>();
                         List<DataRow> removeList = new List<DataRow>();
                         foreach (var item in delList)
                         {
                             Dictionary<string, long> param = new Dictionary<string, long>();
-                            param.Add("id", long.Parse(item["ID"].ToString().ToString()));
+                            param.Add("id", long.Parse(item["ID"].ToString()));
                             paramList.Add(param);
                             removeList.Add(item);
                         }
@@ -279,8 +279,7 @@ namespace User.ViewModels
             string whereSql = string.Format("where o.id={0}", id);
 
             string sql = string.Format(BaseSql, whereSql);
-            DataTable dtc = DataTable.Clone();
-            dtc = DataAccess.DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultTrue);
+            DataTable dtc = DataAccess.DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultTrue);
 
             DataRow dRow = dtc?.Rows[0];
 

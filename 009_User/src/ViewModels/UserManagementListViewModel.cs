@@ -58,7 +58,7 @@ namespace User.ViewModels
             UpdateCommand = new DelegateCommand(Update);
             DeleteCommand = new DelegateCommand(Delete);
             PasswordCommand = new DelegateCommand(SetPassword);
-            SearchAction = new System.Action<string>(Search);
+            SearchAction = Search;
 
             BaseSql = @"select u.id,
                                u.account,
